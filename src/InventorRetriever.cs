@@ -27,7 +27,7 @@ namespace Plugins.AutoDeskInventor
         // Creating a dictionary to store and potentially reuse found information
         readonly Dictionary<string, DocumentInfo> docPathCache = new Dictionary<string, DocumentInfo>();
 
-        DocumentInfo GetCurrentDocument()
+        protected override DocumentInfo GetCurrentDocument()
         {
             dynamic inventor = null;
             try
