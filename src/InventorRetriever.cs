@@ -30,12 +30,13 @@ namespace Plugins.AutoDeskInventor
         protected override DocumentInfo GetCurrentDocument()
         {
             dynamic inventor = null;
+            dynamic invDoc = null;
             try
             {
                 // Any failure here, such as an unregistered ProgID or an unavailable application,
                 // is not caught and goes to the caller. The finally block still runs.
                 inventor = System.Activator.CreateInstance(Type.GetTypeFromProgID("Inventor.Application"));
-                var invDoc = ReflectionDynamicWrapperExtension.AsDynamic(inventor).ActiveDocument;
+                invDoc = ReflectionDynamicWrapperExtension.AsDynamic(inventor).ActiveDocument;
                 var invDocPath = ReflectionDynamicWrapperExtension.AsDynamic(invDoc).FullFileName;
 
                 // A null or empty full path means there is no file to record time against, so no
@@ -52,7 +53,11 @@ namespace Plugins.AutoDeskInventor
             }
             finally
             {
-                // The reference stays null when creation threw, so there is nothing to release.
+                // A reference stays null when its step threw, so there is nothing to release.
+                if (invDoc != null)
+                {
+                    Marshal.ReleaseComObject(invDoc);
+                }
                 if (inventor != null)
                 {
                     Marshal.ReleaseComObject(inventor);
